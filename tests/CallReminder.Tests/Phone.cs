@@ -1,0 +1,51 @@
+// The phone's part in the tests: a fresh run of App, and taps and typing on the page shown.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CallReminder.Tests
+{
+    public static class Phone
+    {
+        /// <summary>
+        /// An empty database, no reminders, and a new App on MainPage.
+        /// </summary>
+        public static App Start()
+        {
+            if (Directory.Exists("isostore"))
+                Directory.Delete("isostore", true);
+            CallDataContext._DataContext = null;
+            foreach (Reminder lReminder in ScheduledActionService.GetActions<Reminder>())
+                ScheduledActionService.Remove(lReminder.Name);
+            App lApp = new App();
+            lApp.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+            return lApp;
+        }
+
+        public static T Find<T>(App app, string name)
+        {
+            return (T)app.RootFrame.Content.FindName(name);
+        }
+
+        public static void Tap(App app, string name)
+        {
+            Find<Button>(app, name).Tap();
+        }
+
+        /// <summary>
+        /// Opens NewCall from MainPage, fills it and taps BTNSave.
+        /// </summary>
+        public static void Save(App app, string number, DateTime time)
+        {
+            Tap(app, "button1");
+            Find<TextBox>(app, "TXTPhoneNumber").Text = number;
+            Find<DatePicker>(app, "DPKScheduledDate").Value = time.Date;
+            Find<TimePicker>(app, "DPKScheduledTime").Value = time;
+            Tap(app, "BTNSave");
+        }
+
+        public static List<Call> Stored()
+        {
+            CallDataContext._DataContext = null;
+            return CallDataContext._DataContext.Calls.ToList();
+        }
+    }
+}
