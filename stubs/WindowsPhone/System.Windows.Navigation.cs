@@ -44,8 +44,7 @@ namespace System.Windows.Navigation
                 NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 return false;
             }
-            XName lClass = XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml");
-            var lPage = (PhoneApplicationPage)Activator.CreateInstance(lAssembly.GetType(lView.Attribute(lClass).Value));
+            var lPage = (PhoneApplicationPage)Activator.CreateInstance(lAssembly.GetType(lView.Attribute(Application.X + "Class").Value));
             foreach (string[] lPair in lParts.Skip(1).SelectMany(q => q.Split('&')).Select(p => p.Split('=')))
             {
                 lPage.NavigationContext.QueryString[lPair[0]] = Uri.UnescapeDataString(lPair[1]);

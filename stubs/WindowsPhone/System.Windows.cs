@@ -32,7 +32,7 @@ namespace System.Windows
 
     public class Application
     {
-        private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         public static Application Current { get; private set; }
         public Dictionary<object, object> Resources { get; } = new Dictionary<object, object>();
