@@ -32,9 +32,9 @@ namespace CallReminder
             lTime = (DateTime)DPKScheduledTime.Value.Value;
 
             lCallDateTime = new DateTime();
-            // Only the time of day from the time picker is used. For example, a date of 5 March
-            // plus a time of 14:30 gives 5 March 14:30.
-            lCallDateTime = lDate + lTime.TimeOfDay;
+            // Only the day from the date picker and the hour and minute from the time picker are
+            // used. For example, a date of 5 March plus a time of 14:30 gives 5 March 14:30.
+            lCallDateTime = lDate.Date + new TimeSpan(lTime.Hour, lTime.Minute, 0);
 
             // Because && short-circuits, the duplicate check runs only when VerifyData passes, so
             // only one message is updated.
@@ -55,7 +55,7 @@ namespace CallReminder
                 const RecurrenceInterval lRecurrenceType = RecurrenceInterval.None;
 
                 // MakeCall reads Number and TaskName from this query string.
-                Uri lNavigateUri = new Uri(String.Format("/MakeCall.xaml?Number={0}&TaskName={1}", lCall.PhoneNumber,lActionName), UriKind.Relative);
+                Uri lNavigateUri = new Uri(String.Format("/MakeCall.xaml?Number={0}&TaskName={1}", Uri.EscapeDataString(lCall.PhoneNumber),Uri.EscapeDataString(lActionName)), UriKind.Relative);
 
                 // Create the data to be passed to the notification.
                 Reminder lReminder = new Reminder(lActionName);

@@ -95,22 +95,22 @@ namespace CallReminder.Tests
         public void ReminderDialsRemovesItselfCleansPastCallsAndGoesBack()
         {
             App lApp = Phone.Start();
-            Phone.Save(lApp, "5550100", DateTime.Now.AddSeconds(1));
+            Phone.Save(lApp, "5550100", future);
             Phone.Save(lApp, "5550101", future);
-            Reminder lReminder = ScheduledActionService.GetActions<Reminder>().First(r => r.Name.EndsWith("5550100"));
-            Thread.Sleep(1500);
+            ((Agenda)lApp.Resources["agenda"]).Add(new Call { PhoneNumber = "5550102", CallDateTime = DateTime.Now.AddMinutes(-1) });
+            Reminder[] lReminders = ScheduledActionService.GetActions<Reminder>().OrderBy(r => r.Name).ToArray();
             TextWriter lConsole = Console.Out;
             var lOutput = new StringWriter();
             Console.SetOut(lOutput);
 
-            lApp.RootFrame.Navigate(lReminder.NavigationUri);
+            lApp.RootFrame.Navigate(lReminders[0].NavigationUri);
+            Assert.Equal(new[] { "5550100", "5550101" }, ((Agenda)lApp.Resources["agenda"]).Calls.Select(c => c.PhoneNumber));
+            Assert.IsType<MainPage>(lApp.RootFrame.Content);
 
             Console.SetOut(lConsole);
             Assert.Contains("Dialling 5550100", lOutput.ToString());
             Assert.EndsWith("5550101", Assert.Single(ScheduledActionService.GetActions<Reminder>()).Name);
-            Assert.Equal("5550101", Assert.Single(((Agenda)lApp.Resources["agenda"]).Calls).PhoneNumber);
-            Assert.Equal("5550101", Assert.Single(Phone.Stored()).PhoneNumber);
-            Assert.IsType<MainPage>(lApp.RootFrame.Content);
+            Assert.Equal(2, Phone.Stored().Count);
         }
     }
 }

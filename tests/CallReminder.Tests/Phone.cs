@@ -31,13 +31,14 @@ namespace CallReminder.Tests
         }
 
         /// <summary>
-        /// Opens NewCall from MainPage, fills it and taps BTNSave.
+        /// Opens NewCall from MainPage, fills it and taps BTNSave. The date picker's value keeps a time of
+        /// day, as the phone's does.
         /// </summary>
         public static void Save(App app, string number, DateTime time)
         {
             Tap(app, "button1");
             Find<TextBox>(app, "TXTPhoneNumber").Text = number;
-            Find<DatePicker>(app, "DPKScheduledDate").Value = time.Date;
+            Find<DatePicker>(app, "DPKScheduledDate").Value = time;
             Find<TimePicker>(app, "DPKScheduledTime").Value = time;
             Tap(app, "BTNSave");
         }
