@@ -24,7 +24,7 @@ namespace CallReminder
 
         /// <summary>
         /// Opened from the reminder. It starts the call when a number is present, removes the
-        /// reminder by name, deletes past calls, and returns.
+        /// reminder by name, deletes past calls, and returns when there is a page to go back to.
         /// </summary>
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
@@ -46,7 +46,10 @@ namespace CallReminder
                 }
 
                 base.OnNavigatedTo(e);
-                NavigationService.GoBack();
+                if (NavigationService.CanGoBack)
+                {
+                    NavigationService.GoBack();
+                }
             }
         }
     }

@@ -30,7 +30,10 @@ namespace CallReminder
                 lAgenda.Delete(Convert.ToInt32(LBXCalls.SelectedValue));
                 // Must match the name format used in NewCall, or the reminder is not found.
                 String TaskName = lCall.CallDateTime.ToString("ddMMyyyy_HHmm_") + lCall.PhoneNumber;
-                ScheduledActionService.Remove(TaskName);
+                if (ScheduledActionService.Find(TaskName) != null)
+                {
+                    ScheduledActionService.Remove(TaskName);
+                }
             }
         }
     }

@@ -165,9 +165,18 @@ namespace Microsoft.Phone.Scheduler
             actions.Add(action.Name, action);
         }
 
+        /// <summary>
+        /// As on the phone, no action with that name is an error.
+        /// </summary>
         public static void Remove(string name)
         {
-            actions.Remove(name);
+            if (!actions.Remove(name))
+                throw new InvalidOperationException("No action named " + name);
+        }
+
+        public static Reminder Find(string name)
+        {
+            return actions.GetValueOrDefault(name);
         }
 
         public static IEnumerable<T> GetActions<T>() where T : Reminder

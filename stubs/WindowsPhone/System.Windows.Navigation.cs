@@ -55,6 +55,8 @@ namespace System.Windows.Navigation
             return true;
         }
 
+        public bool CanGoBack => backStack.Count > 0;
+
         public void GoBack()
         {
             Show(backStack.Pop());

@@ -75,6 +75,12 @@ namespace CallReminder.Tests
             Assert.Equal("5550101", Assert.Single(lCalls.ItemsSource.Cast<Call>()).PhoneNumber);
             Assert.Equal("5550101", Assert.Single(Phone.Stored()).PhoneNumber);
             Assert.EndsWith("5550101", Assert.Single(ScheduledActionService.GetActions<Reminder>()).Name);
+
+            // A call whose reminder is gone, dismissed or from an earlier run, is deleted too.
+            ScheduledActionService.Remove(ScheduledActionService.GetActions<Reminder>().First().Name);
+            lCalls.SelectedIndex = 0;
+            Phone.Tap(lApp, "BTNDelete");
+            Assert.Empty(lCalls.ItemsSource.Cast<Call>());
         }
 
         [Fact]
@@ -106,10 +112,13 @@ namespace CallReminder.Tests
             lApp.RootFrame.Navigate(lReminders[0].NavigationUri);
             Assert.Equal(new[] { "5550100", "5550101" }, ((Agenda)lApp.Resources["agenda"]).Calls.Select(c => c.PhoneNumber));
             Assert.IsType<MainPage>(lApp.RootFrame.Content);
+            // The phone may also start the app on the reminder, with no page to go back to.
+            new App().RootFrame.Navigate(lReminders[1].NavigationUri);
 
             Console.SetOut(lConsole);
             Assert.Contains("Dialling 5550100", lOutput.ToString());
-            Assert.EndsWith("5550101", Assert.Single(ScheduledActionService.GetActions<Reminder>()).Name);
+            Assert.Contains("Dialling 5550101", lOutput.ToString());
+            Assert.Empty(ScheduledActionService.GetActions<Reminder>());
             Assert.Equal(2, Phone.Stored().Count);
         }
     }
