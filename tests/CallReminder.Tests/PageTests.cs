@@ -81,6 +81,7 @@ namespace CallReminder.Tests
             lCalls.SelectedIndex = 0;
             Phone.Tap(lApp, "BTNDelete");
             Assert.Empty(lCalls.ItemsSource.Cast<Call>());
+            Assert.Empty(Phone.Stored());
         }
 
         [Fact]

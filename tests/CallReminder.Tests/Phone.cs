@@ -43,10 +43,16 @@ namespace CallReminder.Tests
             Tap(app, "BTNSave");
         }
 
+        /// <summary>
+        /// The calls read back from the database file by a context of their own; the app keeps its one.
+        /// </summary>
         public static List<Call> Stored()
         {
+            CallDataContext lContext = CallDataContext._DataContext;
             CallDataContext._DataContext = null;
-            return CallDataContext._DataContext.Calls.ToList();
+            List<Call> lStored = CallDataContext._DataContext.Calls.ToList();
+            CallDataContext._DataContext = lContext;
+            return lStored;
         }
     }
 }
