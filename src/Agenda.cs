@@ -111,10 +111,9 @@ namespace CallReminder
 
         public void CleanPastCalls()
         {
-            List<Call> CallsToBeRemoved = new List<Call>();
             // The query is copied to a list first, so removing from Calls does not change the
             // collection being enumerated.
-            CallsToBeRemoved = (from c in Calls
+            List<Call> CallsToBeRemoved = (from c in Calls
                                 where c.CallDateTime < DateTime.Now
                                 select c).ToList();
 

@@ -30,7 +30,7 @@ namespace CallReminder
         {
             if (NavigationContext.QueryString.TryGetValue("Number", out Number))
             {
-                TXBInstruction.Text = String.Format("您的电话在几秒钟内将开始... ");
+                TXBInstruction.Text = "您的电话在几秒钟内将开始... ";
                 PhoneCallTask phoneTask = new PhoneCallTask();
                 phoneTask.PhoneNumber = Number;
                 phoneTask.Show();

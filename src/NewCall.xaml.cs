@@ -29,9 +29,8 @@ namespace CallReminder
             DateTime lCallDateTime;
 
             lDate = (DateTime)DPKScheduledDate.Value;
-            lTime = (DateTime)DPKScheduledTime.Value.Value;
+            lTime = DPKScheduledTime.Value.Value;
 
-            lCallDateTime = new DateTime();
             // Only the day from the date picker and the hour and minute from the time picker are
             // used. For example, a date of 5 March plus a time of 14:30 gives 5 March 14:30.
             lCallDateTime = lDate.Date + new TimeSpan(lTime.Hour, lTime.Minute, 0);
@@ -77,11 +76,11 @@ namespace CallReminder
         /// <summary>
         /// Sets or clears the duplicate message as a side effect of the check.
         /// </summary>
-        private bool IsDuplicatedCall(DateTime callDatetime, String p)
+        private bool IsDuplicatedCall(DateTime callDatetime, String phoneNumber)
         {
             Boolean lIsDuplicatedCall = false;
             Agenda lAgenda = Application.Current.Resources["agenda"] as Agenda;
-            if (lAgenda.IsRegisteredCall(callDatetime, p))
+            if (lAgenda.IsRegisteredCall(callDatetime, phoneNumber))
             {
                 lIsDuplicatedCall = true;
                 TXBDuplicated.Text = "That call has already been registered.";
