@@ -51,8 +51,6 @@ namespace CallReminder
                 // 2012 for 555 gives "05032012_1430_555".
                 string lActionName = lCallDateTime.ToString("ddMMyyyy_HHmm_") + TXTPhoneNumber.Text;
 
-                const RecurrenceInterval lRecurrenceType = RecurrenceInterval.None;
-
                 // MakeCall reads Number and TaskName from this query string.
                 Uri lNavigateUri = new Uri(String.Format("/MakeCall.xaml?Number={0}&TaskName={1}", Uri.EscapeDataString(lCall.PhoneNumber),Uri.EscapeDataString(lActionName)), UriKind.Relative);
 
@@ -61,9 +59,9 @@ namespace CallReminder
                 lReminder.Title = "记住你要打一个电话!";
                 lReminder.Content = "你要拨打电话 " + lCall.PhoneNumber;
 
-                // Set the time for the notification to recur.
+                // The notification fires once, at the call time.
                 lReminder.BeginTime = lCallDateTime;
-                lReminder.RecurrenceType = lRecurrenceType;
+                lReminder.RecurrenceType = RecurrenceInterval.None;
 
                 lReminder.NavigationUri = lNavigateUri;
 
