@@ -114,8 +114,8 @@ namespace CallReminder
             // The query is copied to a list first, so removing from Calls does not change the
             // collection being enumerated.
             List<Call> CallsToBeRemoved = (from c in Calls
-                                where c.CallDateTime < DateTime.Now
-                                select c).ToList();
+                                           where c.CallDateTime < DateTime.Now
+                                           select c).ToList();
 
             foreach(Call call in CallsToBeRemoved)
             {
