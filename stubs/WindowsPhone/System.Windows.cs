@@ -67,7 +67,7 @@ namespace System.Windows
         private static object Create(XElement element, object component)
         {
             string lNamespace = element.Name.NamespaceName.StartsWith("clr-namespace:")
-                ? element.Name.NamespaceName.Substring(14).Split(';')[0] : "System.Windows.Controls";
+                ? element.Name.NamespaceName.Substring("clr-namespace:".Length).Split(';')[0] : "System.Windows.Controls";
             Type lType = AppDomain.CurrentDomain.GetAssemblies()
                 .Select(a => a.GetType(lNamespace + "." + element.Name.LocalName)).First(t => t != null);
             object lObject = Activator.CreateInstance(lType);
